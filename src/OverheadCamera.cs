@@ -112,8 +112,10 @@ public class OverheadCamera : MonoBehaviour
 	{
 		// The old bot's selected_ flag is cleared before it is replaced, so passing null just
 		// deselects.
-		if (selectedBot_ != null) 
+		if (selectedBot_ != null && selectedBot_.GetComponent<botControllerNav> () != null) 
 		{selectedBot_.GetComponent<botControllerNav> ().selected_ = false;}
+		else if (selectedBot_ != null) 
+		{selectedBot_.GetComponent<botController> ().selected_ = false;}
 		selectedBot_ = bot;
 
 	}

@@ -35,7 +35,7 @@ public class botController : MonoBehaviour {
 		mSelectionCircle.GetComponent<MeshRenderer>().enabled = false;
 		// Turns the model to the starting facing angle over 4 seconds; the completion callback
 		// does nothing.
-		StartCoroutine(Auto.RotateTo (transform,Quaternion.Euler(0,facingAngle_,0),4,Ease.CubeInOut,new System.Action(() => 
+		StartCoroutine(Auto.RotateTo (transform,Quaternion.Euler(-90,facingAngle_,90),4,Ease.CubeInOut,new System.Action(() => 
 		{
 
 		})));

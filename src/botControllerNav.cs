@@ -198,6 +198,7 @@ public class botControllerNav : MonoBehaviour {
 				botError("This drone can't deposit");
 				currentCommand_++;
 				commandTimer_ =5;
+				performingCommand_ = false;
 			}
 			break;
 		case "examine":
@@ -208,6 +209,7 @@ public class botControllerNav : MonoBehaviour {
 				botError("This drone can't examine");
 				currentCommand_++;
 				commandTimer_ =5;
+				performingCommand_ = false;
 			}
 			break;
 		case "harvest":
@@ -218,6 +220,7 @@ public class botControllerNav : MonoBehaviour {
 				botError("This drone can't harvest");
 				currentCommand_++;
 				commandTimer_ =5;
+				performingCommand_ = false;
 			}
 			break;
 		// Unknown commands don't advance and leave performingCommand_ true, so the program stays
@@ -378,6 +381,8 @@ public class botControllerNav : MonoBehaviour {
 			facingAngle_+=90;
 			break;
 		}
+		//need to know when the bot is rotating diagonally, will affect the move distance
+		diagonal = (facingAngle_== -45 || facingAngle_ == -135 || facingAngle_ == 45 || facingAngle_ == 135);
 
 		// Advancing in the callback holds the program still until the turn finishes.
 		StartCoroutine(Auto.RotateTo (transform,Quaternion.Euler(0,facingAngle_,0),2,Ease.SineInOut, new System.Action(() => 
