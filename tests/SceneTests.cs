@@ -11,13 +11,13 @@ public class SceneTests {
 		Player.Load ("Scene2");
 	}
 
-	static Transform Camera_ { get { return Player.Find ("Main Camera").transform; } }
+	static GameObject Find (string name) { return Player.objects.Find (o => o.name == name); }
 
 	static bool Drew (string text) { return Player.drawn.Exists (d => d.text == text); }
 
-	static Vector3 At (string name) { return Player.Find (name).transform.position; }
+	static Vector3 At (string name) { return Find (name).transform.position; }
 
-	static bool Shown (string name) { return Player.Find (name).renderer.enabled; }
+	static bool Shown (string name) { return Find (name).renderer.enabled; }
 
 	// A tile's pixels while the camera stays at (0,10,0).
 	static void ClickTile (int button, float x, float z) { Player.Click (button, 960 + 40 * x, 540 + 40 * z); }
@@ -31,7 +31,7 @@ public class SceneTests {
 	[Fact]
 	public void Scene2Starts () {
 		Player.Frame ();
-		var sources = Player.Find ("Main Camera").GetComponent<resourceController> ().mHydrogenSources;
+		var sources = Find ("Main Camera").GetComponent<resourceController> ().mHydrogenSources;
 		Assert.Equal (100, sources[new Vector2 (1, 1)]);
 		Assert.Equal (100, sources[new Vector2 (-3, 0)]);
 		Assert.True (sources.Count > 2);
@@ -44,20 +44,20 @@ public class SceneTests {
 	[Fact]
 	public void PanningIsClampedAndStopsWhilePaused () {
 		Player.Key (KeyCode.RightArrow, 1);
-		Assert.Equal (6, Camera_.position.x, 3);
+		Assert.Equal (6, Camera.main.transform.position.x, 3);
 		Player.Point (0, 1080);
-		Assert.Equal (5.8f, Camera_.position.x, 3);
-		Assert.Equal (0.2f, Camera_.position.z, 3);
+		Assert.Equal (5.8f, Camera.main.transform.position.x, 3);
+		Assert.Equal (0.2f, Camera.main.transform.position.z, 3);
 		Player.Wait (5);
-		Assert.Equal (-4.4f, Camera_.position.x, 3);
-		Assert.Equal (4, Camera_.position.z, 3);
+		Assert.Equal (-4.4f, Camera.main.transform.position.x, 3);
+		Assert.Equal (4, Camera.main.transform.position.z, 3);
 		Player.Point (1920, 0);
 		Player.Wait (5);
-		Assert.Equal (8, Camera_.position.x, 3);
-		Assert.Equal (-11, Camera_.position.z, 3);
+		Assert.Equal (8, Camera.main.transform.position.x, 3);
+		Assert.Equal (-11, Camera.main.transform.position.z, 3);
 		Player.Key (KeyCode.Escape, 0);
 		Player.Key (KeyCode.LeftArrow, 1);
-		Assert.Equal (8, Camera_.position.x, 3);
+		Assert.Equal (8, Camera.main.transform.position.x, 3);
 	}
 
 	[Fact]
@@ -75,11 +75,11 @@ public class SceneTests {
 	public void F12RestartsWithTimeRunning () {
 		Player.Key (KeyCode.RightArrow, 1);
 		Player.Key (KeyCode.Escape, 0);
-		GameObject before = Player.Find ("Main Camera");
+		GameObject before = Find ("Main Camera");
 		Player.Key (KeyCode.F12, 0);
 		Player.Frame ();
-		Assert.NotSame (before, Player.Find ("Main Camera"));
-		Assert.Equal (0, Camera_.position.x, 3);
+		Assert.NotSame (before, Find ("Main Camera"));
+		Assert.Equal (0, Camera.main.transform.position.x, 3);
 		Assert.Equal (1, Time.timeScale);
 	}
 
@@ -137,7 +137,7 @@ public class SceneTests {
 	[Fact]
 	public void TheSurveyorMarksTilesAndACommandItCantDoIsSkipped () {
 		ClickTile (0, 0, 0);
-		Player.Find ("Main Camera").GetComponent<resourceController> ().mHydrogenSources.Remove (new Vector2 (0, 0));
+		Find ("Main Camera").GetComponent<resourceController> ().mHydrogenSources.Remove (new Vector2 (0, 0));
 		Execute ("harvest\nexamine\nmoveto 1,1\nexamine", KeyCode.F5);
 		Assert.True (Drew ("This drone can't harvest"));
 		Player.Wait (12);
@@ -153,9 +153,9 @@ public class SceneTests {
 		Assert.True (Drew ("I need to be in the shuttle at (3,-3) to deposit hydrogen"));
 		Player.Wait (23);
 		Assert.True (Drew ("Can't harvest. This source is depleted."));
-		Assert.Equal (0, Player.Find ("Main Camera").GetComponent<resourceController> ().mHydrogenSources[new Vector2 (1, 1)]);
+		Assert.Equal (0, Find ("Main Camera").GetComponent<resourceController> ().mHydrogenSources[new Vector2 (1, 1)]);
 		Player.Wait (5);
-		float hydrogen = Player.Find ("Main Camera").GetComponent<shipController> ().hydrogen;
+		float hydrogen = Find ("Main Camera").GetComponent<shipController> ().hydrogen;
 		Assert.True (hydrogen > 0);
 		Assert.True (Drew ("Hydrogen deposited: " + hydrogen + "/1000"));
 		Assert.Contains (Player.drawn, d => d.text.EndsWith ("Hydrogen: " + (200 - hydrogen)));
@@ -164,7 +164,7 @@ public class SceneTests {
 	[Fact]
 	public void MoreThan999WinsAndTheCongratulationsFadeAway () {
 		Player.Frame ();
-		shipController ship = Player.Find ("Main Camera").GetComponent<shipController> ();
+		shipController ship = Find ("Main Camera").GetComponent<shipController> ();
 		ship.hydrogen = 999;
 		Player.Frame ();
 		Assert.False (Shown ("Congratulations"));
@@ -172,9 +172,9 @@ public class SceneTests {
 		Player.Frame ();
 		Assert.True (Shown ("Congratulations"));
 		Player.Wait (25);
-		Assert.Equal (0.5f, Player.Find ("Congratulations").renderer.material.color.a, 1);
+		Assert.Equal (0.5f, Find ("Congratulations").renderer.material.color.a, 1);
 		Player.Wait (26);
-		Assert.Null (Player.Find ("Congratulations"));
+		Assert.Null (Find ("Congratulations"));
 	}
 
 	[Fact]

@@ -29,8 +29,6 @@ namespace UnityEngine {
 			levels_[name] ();
 		}
 
-		public static GameObject Find (string name) { return objects.Find (o => o.name == name); }
-
 		// Frames for that long at 30 a second, one at least.
 		public static void Wait (float seconds) {
 			for (int i = 0; i < System.Math.Max (1, (int)System.Math.Round (seconds * 30)); i++) Frame ();
