@@ -29,13 +29,13 @@ namespace UnityEngine {
 	public static class Input {
 		// Pixels from the bottom-left.
 		public static Vector3 mousePosition { get; internal set; }
-		public static string inputString { get; internal set; } = "";
+		internal static string typed_ = "";
 		internal static HashSet<KeyCode> held_ = new HashSet<KeyCode> ();
 		internal static KeyCode down_;
 		internal static int button_ = -1;
 
 		public static bool GetKey (KeyCode key) { return held_.Contains (key); }
-		public static bool GetKeyDown (KeyCode key) { return down_ == key && key != KeyCode.None; }
+		public static bool GetKeyDown (KeyCode key) { return down_ == key; }
 		public static bool GetMouseButtonDown (int button) { return button_ == button; }
 	}
 
@@ -72,7 +72,7 @@ namespace UnityEngine {
 
 		// Takes this frame's typed characters: '\b' deletes one.
 		public static string TextArea (Rect position, string text, int maxLength) {
-			foreach (char c in Input.inputString) {
+			foreach (char c in Input.typed_) {
 				if (c == '\b') { if (text.Length > 0) text = text.Substring (0, text.Length - 1); }
 				else if (text.Length < maxLength) text += c;
 			}

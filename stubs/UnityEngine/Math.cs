@@ -26,7 +26,6 @@ namespace UnityEngine {
 	public struct Quaternion {
 		public float x, y, z, w;
 		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
 
 		static Quaternion Axis (float degrees, float ax, float ay, float az) {
 			double half = degrees * System.Math.PI / 360;
@@ -84,7 +83,6 @@ namespace UnityEngine {
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color black { get { return new Color (0, 0, 0, 1); } }
-		public static Color white { get { return new Color (1, 1, 1, 1); } }
 	}
 
 	public struct Ray {

@@ -58,7 +58,7 @@ namespace UnityEngine {
 
 	public class Transform : Component {
 		public Vector3 position;
-		public Quaternion rotation = Quaternion.identity;
+		public Quaternion rotation = new Quaternion (0, 0, 0, 1);
 		public Vector3 forward { get { return rotation * new Vector3 (0, 0, 1); } }
 		public Vector3 up { get { return rotation * new Vector3 (0, 1, 0); } }
 	}
@@ -66,7 +66,7 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		internal bool started_;
 		internal List<IEnumerator> routines_ = new List<IEnumerator> ();
-		internal IEnumerator[] due_ = new IEnumerator[0];
+		internal IEnumerator[] due_;
 
 		// Runs up to the first yield at once; the rest goes on a frame at a time.
 		public void StartCoroutine (IEnumerator routine) {
@@ -77,7 +77,7 @@ namespace UnityEngine {
 	}
 
 	public class Material {
-		public Color color = Color.white;
+		public Color color = new Color (1, 1, 1, 1);
 	}
 
 	public class Renderer : Component {

@@ -16,10 +16,9 @@ namespace UnityEngine {
 
 		public static void Register (string name, System.Action build) { levels_[name] = build; }
 
-		// Starts afresh: the level's objects, the pointer at the centre, nothing held.
+		// Starts afresh: the level's objects, the pointer at the centre.
 		public static void Load (string name) {
 			Input.mousePosition = new Vector3 (Screen.width / 2, Screen.height / 2, 0);
-			Input.held_.Clear ();
 			Build (name);
 		}
 
@@ -53,7 +52,7 @@ namespace UnityEngine {
 		}
 
 		public static void Type (string text) {
-			Input.inputString = text;
+			Input.typed_ = text;
 			Frame ();
 		}
 
@@ -71,7 +70,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in all) Send (b, "OnGUI");
 			Input.down_ = KeyCode.None;
 			Input.button_ = -1;
-			Input.inputString = "";
+			Input.typed_ = "";
 			foreach (GameObject obj in destroyed_) objects.Remove (obj);
 			destroyed_.Clear ();
 			if (level_ != null) {
