@@ -28,8 +28,8 @@ public class shipController : MonoBehaviour {
 
 	void OnGUI(){
 		// Integer division centres the 250-pixel bar.
-		terminal_ = new Rect ((float)(Screen.width/2-125),0,250,20);
+		terminal_ = new Rect (Screen.width/2-125,0,250,20);
 		GUI.DrawTexture (terminal_,terminalTex_ ,ScaleMode.StretchToFill,true,10.0F);
-		GUI.Button (new Rect ((float)(Screen.width/2-125),0,250,20),"Hydrogen deposited: "+hydrogen+"/1000");
+		GUI.Button (new Rect (Screen.width/2-125,0,250,20),"Hydrogen deposited: "+hydrogen+"/1000");
 	}
 }
