@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One short test a job, played on Scene2 as the example builds it, through the stand-in's input.
+/// Plays Scene2 as the example builds it, through the stand-in's input.
 /// </summary>
 public class SceneTests {
 
