@@ -107,6 +107,11 @@ public class botController : MonoBehaviour {
 		case "rotate":
 			rotateBot(command.value);
 			break;
+		// Other command words are skipped.
+		default:
+			performingCommand_ = false;
+			currentCommand_++;
+			break;
 		}
 	}
 
@@ -117,9 +122,9 @@ public class botController : MonoBehaviour {
 		{
 
 		} else {
-			// float.Parse throws on text that is not a number, which leaves performingCommand_
-			// true and stalls the drone.
-			float dists = float.Parse(distance);
+			// Text that is not a number moves 0 tiles.
+			float dists;
+			float.TryParse(distance, out dists);
 			if (diagonal)
 			{
 				//let's just use the pythagorean theorum
@@ -194,7 +199,7 @@ public class botController : MonoBehaviour {
 
 		// Exact float comparison works because these angles are only ever set from whole numbers;
 		// turning l or r from a diagonal keeps it diagonal.
-		if (facingAngle_== -45 || facingAngle_ == -135 || facingAngle_ == 45 || facingAngle_ == 135)
+		if (Mathf.Abs(facingAngle_%90) == 45)
 		{
 			//need to know when the bot is rotating diagonally, will affect the move distance
 			diagonal = true;

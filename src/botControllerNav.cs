@@ -330,7 +330,9 @@ public class botControllerNav : MonoBehaviour {
 			moveDestination_ = new Vector3(Mathf.Round(float.Parse(coordinates[0])),0,Mathf.Round(float.Parse(coordinates[1])));
 			GetComponent<NavMeshAgent>().destination = moveDestination_;
 		} else {
-			float dists = float.Parse(distance);
+			// Text that is not a number moves 0 tiles, like a move with no value.
+			float dists;
+			float.TryParse(distance, out dists);
 			if (diagonal)
 			{
 				//let's just use the pythagorean theorum
@@ -382,7 +384,7 @@ public class botControllerNav : MonoBehaviour {
 			break;
 		}
 		//need to know when the bot is rotating diagonally, will affect the move distance
-		diagonal = (facingAngle_== -45 || facingAngle_ == -135 || facingAngle_ == 45 || facingAngle_ == 135);
+		diagonal = Mathf.Abs(facingAngle_%90) == 45;
 
 		// Advancing in the callback holds the program still until the turn finishes.
 		StartCoroutine(Auto.RotateTo (transform,Quaternion.Euler(0,facingAngle_,0),2,Ease.SineInOut, new System.Action(() => 
@@ -437,6 +439,12 @@ public class botControllerNav : MonoBehaviour {
 			if (performingCommand_ &&stop_ &&GUI.Button (new Rect(10,360,200,20),"Resume Program"))
 			{
 				stop_ = false;
+				// The stop command itself is done once the program resumes.
+				if (botCommands_[currentCommand_].command=="stop")
+				{
+					performingCommand_ = false;
+					currentCommand_++;
+				}
 			}
 
 			if (performingCommand_&&!stop_&&GUI.Button (new Rect(10,360,200,20),"Stop Program"))
@@ -460,7 +468,11 @@ public class botControllerNav : MonoBehaviour {
 
 			if (errorTimer_>0)
 			{
-				errorTimer_ -=Time.deltaTime;
+				// OnGUI runs for each GUI event; the timer counts down once a frame, on Repaint.
+				if (Event.current.type==EventType.Repaint)
+				{
+					errorTimer_ -=Time.deltaTime;
+				}
 				Vector2 worldpos = Camera.main.WorldToScreenPoint(transform.position);
 				GUI.backgroundColor = Color.black;
 				// Rough width of about 7 pixels per character, plus padding.

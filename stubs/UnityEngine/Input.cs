@@ -39,9 +39,13 @@ namespace UnityEngine {
 		public static bool GetMouseButtonDown (int button) { return button_ == button; }
 	}
 
+	public enum EventType { Repaint }
+
+	// OnGUI runs once a frame here, as the Repaint event.
 	public class Event {
 		public KeyCode keyCode;
-		public static Event current { get { return new Event { keyCode = Input.down_ }; } }
+		public EventType type;
+		public static Event current { get { return new Event { keyCode = Input.down_, type = EventType.Repaint }; } }
 	}
 
 	// What a GUI call drew this frame: its kind, rect, and text or texture name.

@@ -64,6 +64,7 @@ namespace UnityEngine {
 		public const float PI = (float)System.Math.PI;
 		// Half to even, as Unity's.
 		public static float Round (float f) { return (float)System.Math.Round (f); }
+		public static float Abs (float f) { return System.Math.Abs (f); }
 		public static float Cos (float f) { return (float)System.Math.Cos (f); }
 	}
 
